@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Singleton that freezes play and shows the winner menu.
+/// </summary>
+public class GameOver : MonoBehaviour {
+
+    static GameOver refrenc_GameOver;
+    public Animator Anim_Player1;
+    public Animator Anim_Player2;
+    public bool GamePause;
+	public Animator Anim_Menu;
+	public Text WinerName;
+
+    public static GameOver Self_
+	{
+		get{
+			return refrenc_GameOver;
+		}
+	}
+
+    void Awake()
+    {
+        refrenc_GameOver = this;
+    }
+
+    /// <summary>
+    /// Only "player1" and "player2" are recognised; any other name changes nothing. Setting
+    /// GamePause stops player input and gift spawning.
+    /// </summary>
+    public void SelectWiner(string NameWiner)
+    {
+        if(NameWiner == "player1")
+        {
+            Anim_Player1.SetFloat("move_X", 0);
+            Anim_Player2.SetFloat("move_X", 0);
+            GamePause = true;
+			WinerName.text = "Player1 Win";
+			Anim_Menu.SetBool("endgame",true);
+        }
+        if (NameWiner == "player2")
+        {
+            Anim_Player1.SetFloat("move_X", 0);
+            Anim_Player2.SetFloat("move_X", 0);
+            GamePause = true;
+			WinerName.text = "Player2 Win";
+			Anim_Menu.SetBool("endgame",true);
+        }
+    }
+
+}
