@@ -51,16 +51,21 @@ public class GameTests
         return crate.transform.GetChild(1).GetComponent<SpriteRenderer>().sprite;
     }
 
-    /// <summary>
-    /// Drops the pooled crate of that name onto the player, as the pool drops one.
-    /// </summary>
     static GameObject Give(Player1 p, string crate)
+    {
+        return Place(crate, p.transform.position);
+    }
+
+    /// <summary>
+    /// Takes the pooled crate of that name out as the pool drops one, and puts it there.
+    /// </summary>
+    static GameObject Place(string crate, Vector3 at)
     {
         GameObject g = Pool.disable_gifts_prefabs.Find(c => c.name == crate + "(Clone)");
         Pool.disable_gifts_prefabs.Remove(g);
         Pool.enable_gifts_prefabs.Add(g);
         g.SetActive(true);
-        g.transform.position = p.transform.position;
+        g.transform.position = at;
         Run("wait 0");
         return g;
     }
@@ -294,8 +299,10 @@ public class GameTests
         Assert.Equal("80%", Tower(P2).Tex_Bar.text);
         Assert.False(P2.Freez_2);
         Give(P2, "BOMM_electerici");
-        Run("p2 right", "p2 stop", "p2 use", "wait 1");
+        Place("Towerup", new Vector3(-10, -4.5f));
+        Run("p2 right", "p2 stop", "p2 use", "wait 0.5");
         Assert.Equal(0, Shots());
+        Assert.Equal(1, Effects("Electric"));
         Assert.Equal(150, Tower(P1).Hitheal);
     }
 

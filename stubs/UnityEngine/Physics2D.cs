@@ -49,7 +49,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const float gravity = -9.81f;
+        const float gravity = -9.81f;
         static HashSet<(GameObject, GameObject, bool)> contacts = new HashSet<(GameObject, GameObject, bool)>();
 
         /// <summary>
