@@ -75,7 +75,7 @@ public class Player1 : MonoBehaviour {
         }
         if(Player == ChangePlayer.player2)
         {
-            RightPos_X = CameraFixer.refrence.worldScreenLeft + ofsetRange;
+            RightPos_X = CameraFixer.refrence.worldScreenLeft - ofsetRange;
         }
 
 	}

@@ -330,6 +330,8 @@ public class GameTests
         Assert.Equal(16.5f, P1.transform.position.x, 3);
         Assert.True(P1.flip_Change);
         Assert.Equal(-1, P1.transform.localScale.x);
+        Run("p2 left", "wait 1");
+        Assert.Equal(-16.5f, P2.transform.position.x, 3);
         WalkTo(P1, 5);
         Run("wait 2.7");
         Assert.Equal(150, Tower(P1).Hitheal);
