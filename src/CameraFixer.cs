@@ -22,7 +22,7 @@ public class CameraFixer : MonoBehaviour
     public float worldScreenHeight;
 
     static CameraFixer _self;
-    public static CameraFixer refrence
+    public static CameraFixer Reference
     {
         get
         {
@@ -32,18 +32,18 @@ public class CameraFixer : MonoBehaviour
     void Awake()
     {
         // Singleton assigned in Awake so that Start methods elsewhere can read the screen edges
-        // through refrence.
-        _self = GetComponent<CameraFixer>();
+        // through Reference.
+        _self = this;
         //Fixing camera ratio according to background sprite.
         cameraComponent.aspect = 16 / 9.0f;
         cameraComponent.transform.position = referenceTarget.transform.position - Vector3.forward * 3f;
-        float reference_width;
+        float reference_height;
         float result;
-        reference_width = referenceSprite.bounds.max.y - referenceSprite.bounds.min.y;
+        reference_height = referenceSprite.bounds.max.y - referenceSprite.bounds.min.y;
         // Measured before resizing; the ratio below scales orthographicSize so the visible height
         // equals the sprite height. Example: a sprite 12 high and a view 10 high gives 1.2.
         worldScreenHeight = Mathf.Abs(Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 0)).y - Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0f)).y);
-        result = reference_width / worldScreenHeight;
+        result = reference_height / worldScreenHeight;
         cameraComponent.orthographicSize *= result;
 
         // The edges are read again after resizing, because the earlier values describe the old

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GameOver : MonoBehaviour {
 
-    static GameOver refrenc_GameOver;
+    static GameOver _self;
     public Animator Anim_Player1;
     public Animator Anim_Player2;
     public bool GamePause;
@@ -15,13 +15,13 @@ public class GameOver : MonoBehaviour {
     public static GameOver Self_
 	{
 		get{
-			return refrenc_GameOver;
+			return _self;
 		}
 	}
 
     void Awake()
     {
-        refrenc_GameOver = this;
+        _self = this;
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public class Instance_gifts : MonoBehaviour
         StartCoroutine(instance_loop(3));
         _Self = this;
         GameObject Pool = new GameObject("Pool");
-        Vector3 pos_instance = new Vector3((CameraFixer.refrence.worldScreenLeft + CameraFixer.refrence.worldScreenRight) / 2, CameraFixer.refrence.worldScreenTop + 1f, 0);
+        Vector3 pos_instance = new Vector3((CameraFixer.Reference.worldScreenLeft + CameraFixer.Reference.worldScreenRight) / 2, CameraFixer.Reference.worldScreenTop + 1f, 0);
         for (int a = 0; a < gifts_refrenc.Length; a++)
         {
             // Seven copies of each prefab are made, so each prefab type occupies a block of 7 in
@@ -99,7 +99,7 @@ public class Instance_gifts : MonoBehaviour
         gift_.gameObject.SetActive(false);
         disable_gifts_prefabs.Add(gift_);
         enable_gifts_prefabs.Remove(gift_);
-        gift_.transform.position = new Vector3(gift_.transform.position.x, CameraFixer.refrence.worldScreenTop + 1f, 0);
+        gift_.transform.position = new Vector3(gift_.transform.position.x, CameraFixer.Reference.worldScreenTop + 1f, 0);
         StartCoroutine(instance_loop(Random.Range(1, 3)));
     }
 

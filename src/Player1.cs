@@ -71,11 +71,11 @@ public class Player1 : MonoBehaviour {
         {
             // Movement limit on the tower side, pushed ofsetRange past the screen edge. For
             // player2 it is the left limit, despite the name.
-            RightPos_X = CameraFixer.refrence.worldScreenRight + ofsetRange;
+            RightPos_X = CameraFixer.Reference.worldScreenRight + ofsetRange;
         }
         if(Player == ChangePlayer.player2)
         {
-            RightPos_X = CameraFixer.refrence.worldScreenLeft - ofsetRange;
+            RightPos_X = CameraFixer.Reference.worldScreenLeft - ofsetRange;
         }
 
 	}
@@ -183,7 +183,7 @@ public class Player1 : MonoBehaviour {
 
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Keeps x between the screen left edge and the tower-side limit.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.refrence.worldScreenLeft, RightPos_X), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.Reference.worldScreenLeft, RightPos_X), this_.position.y, this_.position.z);
                 // Standing beyond Range_Move for 3 s drains this player's own tower at 10 per
                 // second until the player steps back, which resets the timer.
                 if (transform.position.x < Range_Move.position.x)
@@ -287,7 +287,7 @@ public class Player1 : MonoBehaviour {
                 }
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Player2 is clamped between its tower-side limit and the screen right edge.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, RightPos_X, CameraFixer.refrence.worldScreenRight), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, RightPos_X, CameraFixer.Reference.worldScreenRight), this_.position.y, this_.position.z);
 
                 // The drain zone is on the right of Range_Move for player2.
                 if (transform.position.x > Range_Move.position.x)

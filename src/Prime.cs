@@ -14,10 +14,10 @@ public class PrimeryPositionObgect : MonoBehaviour {
         if(PrimeryPos == Position_.right){
             // Height matches the ground level used by testjump (bottom + 5), so the figure starts
             // already resting.
-            transform.position = new Vector3(CameraFixer.refrence.worldScreenRight - 2.5f,CameraFixer.refrence.worldScreenBottom + 5f,-.5f);
+            transform.position = new Vector3(CameraFixer.Reference.worldScreenRight - 2.5f,CameraFixer.Reference.worldScreenBottom + 5f,-.5f);
         }
         if(PrimeryPos == Position_.left){
-            transform.position = new Vector3(CameraFixer.refrence.worldScreenLeft + 2.2f,CameraFixer.refrence.worldScreenBottom + 5f,-.5f);
+            transform.position = new Vector3(CameraFixer.Reference.worldScreenLeft + 2.2f,CameraFixer.Reference.worldScreenBottom + 5f,-.5f);
         }
     }
 	

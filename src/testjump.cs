@@ -28,10 +28,10 @@ public class testjump : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        worldScreenHeight = CameraFixer.refrence.worldScreenHeight;
-        worldScreenBottom = CameraFixer.refrence.worldScreenBottom;
-        worldScreenLeft = CameraFixer.refrence.worldScreenLeft;
-        HassaniHieghtInScreen = CameraFixer.refrence.worldScreenBottom + 5f;
+        worldScreenHeight = CameraFixer.Reference.worldScreenHeight;
+        worldScreenBottom = CameraFixer.Reference.worldScreenBottom;
+        worldScreenLeft = CameraFixer.Reference.worldScreenLeft;
+        HassaniHieghtInScreen = CameraFixer.Reference.worldScreenBottom + 5f;
         g = (8 * worldScreenHeight) / (t * t);
 	}
 	

@@ -111,7 +111,7 @@ public class GameTests
     public void CameraFitsTheBackgroundHeightAndPublishesTheEdges()
     {
         Play();
-        CameraFixer fixer = CameraFixer.refrence;
+        CameraFixer fixer = CameraFixer.Reference;
         Assert.Equal(9, Camera.main.orthographicSize, 3);
         Assert.Equal(new float[] { -16, 16, 9, -9, 32, 18 }, new float[] { fixer.worldScreenLeft, fixer.worldScreenRight, fixer.worldScreenTop,
             fixer.worldScreenBottom, fixer.worldScreenWidth, fixer.worldScreenHeight }, (a, b) => Math.Abs(a - b) < 0.001f);
