@@ -28,9 +28,9 @@ public class GameOver : MonoBehaviour {
     /// Only "player1" and "player2" are recognised; any other name changes nothing. Setting
     /// GamePause stops player input and gift spawning.
     /// </summary>
-    public void SelectWiner(string NameWiner)
+    public void SelectWinner(string winnerName)
     {
-        if(NameWiner == "player1")
+        if(winnerName == "player1")
         {
             Anim_Player1.SetFloat("move_X", 0);
             Anim_Player2.SetFloat("move_X", 0);
@@ -38,7 +38,7 @@ public class GameOver : MonoBehaviour {
 			WinerName.text = "Player1 Win";
 			Anim_Menu.SetBool("endgame",true);
         }
-        if (NameWiner == "player2")
+        if (winnerName == "player2")
         {
             Anim_Player1.SetFloat("move_X", 0);
             Anim_Player2.SetFloat("move_X", 0);

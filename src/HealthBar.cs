@@ -46,10 +46,10 @@ public class HealthBar : MonoBehaviour
             Bar.GetComponent<Image>().fillAmount = ratio;
             Tex_Bar.text = (ratio * 100).ToString("0") + "%";
             // Only strictly negative health ends the round; exactly 0 keeps playing. Health is
-            // reset to 0 so the next frame does not call SelectWiner again.
+            // reset to 0 so the next frame does not call SelectWinner again.
             if (Hitheal < 0)
             {
-                GameOver.Self_.SelectWiner("player2");
+                GameOver.Self_.SelectWinner("player2");
                 Hitheal = 0;
                     }
         }
@@ -64,7 +64,7 @@ public class HealthBar : MonoBehaviour
             Tex_Bar.text = (ratio * 100).ToString("0") + "%";
             if (Hitheal < 0)
             {
-                GameOver.Self_.SelectWiner("player1");
+                GameOver.Self_.SelectWinner("player1");
                 Hitheal = 0;
                     
             }

@@ -89,7 +89,7 @@ public class Player1 : MonoBehaviour {
             return;
         }
         // Runs even while frozen, so the freeze timers count down.
-        CheckeUpdate();
+        CheckFreeze();
         //b_Logic
         #region botten_logic
         if (Freez_1 == false)
@@ -140,14 +140,14 @@ public class Player1 : MonoBehaviour {
 
                     }
                     // The gift is removed even when the upgrade is refused or unknown. The HUD is
-                    // cleared first because TutnOn_PowerHud only switches slots on.
+                    // cleared first because TurnOn_PowerHud only switches slots on.
                     Gifts.Remove(Gifts[0]);
                     for (int i = 0; i < power_panel.transform.childCount; i++)
                     {
 
                         power_panel.transform.GetChild(i).gameObject.SetActive(false);
                     }
-                    TutnOn_PowerHud();
+                    TurnOn_PowerHud();
 
 
                 }
@@ -255,7 +255,7 @@ public class Player1 : MonoBehaviour {
                     {
                         power_panel.transform.GetChild(i).gameObject.SetActive(false);
                     }
-                    TutnOn_PowerHud();
+                    TurnOn_PowerHud();
 
 
                 }
@@ -317,7 +317,7 @@ public class Player1 : MonoBehaviour {
     /// s and the timer resets. Both flags are checked on every player, but each player sets only
     /// its own.
     /// </summary>
-    void CheckeUpdate()
+    void CheckFreeze()
     {
         if (Freez_1)
         {
@@ -370,7 +370,7 @@ public class Player1 : MonoBehaviour {
     /// Shows one slot per held gift using the sprite of its child 1. The panel needs at least 3
     /// children, matching the gift cap.
     /// </summary>
-    void TutnOn_PowerHud()
+    void TurnOn_PowerHud()
     {
         for (int i = 0; i < Gifts.Count; i++)
         {
@@ -392,7 +392,7 @@ public class Player1 : MonoBehaviour {
             Gifts[i] = Gifts[i + 1];
             Gifts[i + 1] = tempGift;
         }
-        TutnOn_PowerHud();
+        TurnOn_PowerHud();
     }
 
     /// <summary>
@@ -407,7 +407,7 @@ public class Player1 : MonoBehaviour {
             Gifts[i] = Gifts[i - 1];
             Gifts[i - 1] = tempGift;
         }
-        TutnOn_PowerHud();
+        TurnOn_PowerHud();
     }
     /// <summary>
     /// Must be called after count_towerUpgrade is incremented; values 1 and 2 turn on tower
@@ -541,7 +541,7 @@ public class Player1 : MonoBehaviour {
                 // Its name and sprite are read later, so they must stay the same while it sits in
                 // the pool.
                 Gifts.Add(Col.gameObject);
-                TutnOn_PowerHud();
+                TurnOn_PowerHud();
             }
             Instance_gifts.Reference.UnPooling(Col.gameObject);
 

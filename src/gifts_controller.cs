@@ -11,14 +11,14 @@ public class gifts_controller : MonoBehaviour {
     {
         // Start runs once per pooled instance, so each crate triggers one extra drop 12 s after it
         // is created, whether or not it is active.
-        StartCoroutine(waite_for_new());
+        StartCoroutine(wait_for_new());
 	}
 	
 	// Update is called once per frame
 	void Update () {
 	
 	}
-    IEnumerator waite_for_new()
+    IEnumerator wait_for_new()
     {
         yield return new WaitForSeconds(12);
         Instance_gifts.Reference.instance_new_gift();

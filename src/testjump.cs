@@ -14,7 +14,7 @@ public class testjump : MonoBehaviour {
     public float g;
     public float H;
 
-    float HassaniHieghtInScreen ;
+    float HassaniHeightInScreen ;
     public float OutOfRangeUp = 320f;
     public float OutOfRangeDown = 50f;
 
@@ -31,7 +31,7 @@ public class testjump : MonoBehaviour {
         worldScreenHeight = CameraFixer.Reference.worldScreenHeight;
         worldScreenBottom = CameraFixer.Reference.worldScreenBottom;
         worldScreenLeft = CameraFixer.Reference.worldScreenLeft;
-        HassaniHieghtInScreen = CameraFixer.Reference.worldScreenBottom + 5f;
+        HassaniHeightInScreen = CameraFixer.Reference.worldScreenBottom + 5f;
         g = (8 * worldScreenHeight) / (t * t);
 	}
 	
@@ -48,11 +48,11 @@ public class testjump : MonoBehaviour {
         // Gravity runs every frame, including on the ground, where the clamp below resets v to 0.
         v -= g * Time.deltaTime;
         transform.position += Vector3.up * v * Time.deltaTime;
-        if(transform.position.y < HassaniHieghtInScreen){
+        if(transform.position.y < HassaniHeightInScreen){
             v = 0;
-            transform.position = new Vector3(transform.position.x ,HassaniHieghtInScreen,transform.position.z);
+            transform.position = new Vector3(transform.position.x ,HassaniHeightInScreen,transform.position.z);
         }
-        Hand_Handelling();
+        Hand_Handling();
 	}
 
     bool CanJump(){
@@ -68,7 +68,7 @@ public class testjump : MonoBehaviour {
         v = Mathf.Sqrt(2 * H * g);
     }
 
-    void Hand_Handelling(){
+    void Hand_Handling(){
         float getInput = Input.GetAxis(NameHandelliing);
         // Dead zone ignores small stick drift.
         if(Mathf.Abs(getInput) < .013f){
