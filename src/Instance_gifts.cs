@@ -94,12 +94,12 @@ public class Instance_gifts : MonoBehaviour
     /// Returns a caught crate to the pool above the screen and schedules the next drop in 1 to 2 s,
     /// since int Random.Range excludes 3.
     /// </summary>
-    public void UnPooling(GameObject gift_)
+    public void ReturnToPool(GameObject gift)
     {
-        gift_.gameObject.SetActive(false);
-        disable_gifts_prefabs.Add(gift_);
-        enable_gifts_prefabs.Remove(gift_);
-        gift_.transform.position = new Vector3(gift_.transform.position.x, CameraFixer.Reference.worldScreenTop + 1f, 0);
+        gift.gameObject.SetActive(false);
+        disable_gifts_prefabs.Add(gift);
+        enable_gifts_prefabs.Remove(gift);
+        gift.transform.position = new Vector3(gift.transform.position.x, CameraFixer.Reference.worldScreenTop + 1f, 0);
         StartCoroutine(instance_loop(Random.Range(1, 3)));
     }
 

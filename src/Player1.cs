@@ -28,7 +28,7 @@ public class Player1 : MonoBehaviour {
 	private bool flip= true;
     public float Health = 100;
     //Range,pos
-    private float RightPos_X;
+    private float TowerSidePos_X;
     public Transform Range_Move;
    
     public GameObject HealthbarUi_1;
@@ -70,12 +70,12 @@ public class Player1 : MonoBehaviour {
        if(Player == ChangePlayer.Player1)
         {
             // Movement limit on the tower side, pushed ofsetRange past the screen edge. For
-            // player2 it is the left limit, despite the name.
-            RightPos_X = CameraFixer.Reference.worldScreenRight + ofsetRange;
+            // player2 it is the left limit.
+            TowerSidePos_X = CameraFixer.Reference.worldScreenRight + ofsetRange;
         }
         if(Player == ChangePlayer.player2)
         {
-            RightPos_X = CameraFixer.Reference.worldScreenLeft - ofsetRange;
+            TowerSidePos_X = CameraFixer.Reference.worldScreenLeft - ofsetRange;
         }
 
 	}
@@ -183,7 +183,7 @@ public class Player1 : MonoBehaviour {
 
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Keeps x between the screen left edge and the tower-side limit.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.Reference.worldScreenLeft, RightPos_X), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.Reference.worldScreenLeft, TowerSidePos_X), this_.position.y, this_.position.z);
                 // Standing beyond Range_Move for 3 s drains this player's own tower at 10 per
                 // second until the player steps back, which resets the timer.
                 if (transform.position.x < Range_Move.position.x)
@@ -287,7 +287,7 @@ public class Player1 : MonoBehaviour {
                 }
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Player2 is clamped between its tower-side limit and the screen right edge.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, RightPos_X, CameraFixer.Reference.worldScreenRight), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, TowerSidePos_X, CameraFixer.Reference.worldScreenRight), this_.position.y, this_.position.z);
 
                 // The drain zone is on the right of Range_Move for player2.
                 if (transform.position.x > Range_Move.position.x)
@@ -511,20 +511,20 @@ public class Player1 : MonoBehaviour {
         {
             GetComponent<AudioSource>().clip = ElecExplosion;
             GetComponent<AudioSource>().Play();
-            GameObject rocket = Instantiate(bomb, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), bomb.transform.rotation) as GameObject;
-            rocket.gameObject.tag = "bombelec1";
+            GameObject electricBomb = Instantiate(bomb, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), bomb.transform.rotation) as GameObject;
+            electricBomb.gameObject.tag = "bombelec1";
             // Throw direction is scaled by the player's own facing sign, and x is reduced by 1.1.
             // Player1 negates the force while player2 does not.
-            rocket.GetComponent<Rigidbody2D>().AddForce(-powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
+            electricBomb.GetComponent<Rigidbody2D>().AddForce(-powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
 
         }
         if (Player == ChangePlayer.player2)
         {
             GetComponent<AudioSource>().clip = ElecExplosion;
             GetComponent<AudioSource>().Play();
-            GameObject rocket = Instantiate(bomb, HeadGun.transform.position, bomb.transform.rotation) as GameObject;
-            rocket.gameObject.tag = "bombelec2";
-            rocket.GetComponent<Rigidbody2D>().AddForce(powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
+            GameObject electricBomb = Instantiate(bomb, HeadGun.transform.position, bomb.transform.rotation) as GameObject;
+            electricBomb.gameObject.tag = "bombelec2";
+            electricBomb.GetComponent<Rigidbody2D>().AddForce(powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
 
         }
     }
@@ -543,7 +543,7 @@ public class Player1 : MonoBehaviour {
                 Gifts.Add(Col.gameObject);
                 TurnOn_PowerHud();
             }
-            Instance_gifts.Reference.UnPooling(Col.gameObject);
+            Instance_gifts.Reference.ReturnToPool(Col.gameObject);
 
 
 

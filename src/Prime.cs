@@ -31,14 +31,14 @@ public class TimeLife : MonoBehaviour {
     public GameObject Effect;
     // Use this for initialization
     void Start () {
-        StartCoroutine(des());
+        StartCoroutine(DestroyLater());
     }
 	
 	// Update is called once per frame
 	void Update () {
 	}
 
-    IEnumerator des()
+    IEnumerator DestroyLater()
     {
         // After 2.5 s the object is destroyed; the optional Effect spawns at its last position,
         // since Destroy takes effect at frame end.
