@@ -43,7 +43,7 @@ public class HealthBar : MonoBehaviour
             }
             // Example: 120 / 150 gives a fill of 0.8 and the text "80%".
             float ratio = Hitheal / maxHealth;
-            Bar.GetComponent<Image>().fillAmount = ratio;
+            Bar.fillAmount = ratio;
             Tex_Bar.text = (ratio * 100).ToString("0") + "%";
             // Only strictly negative health ends the round; exactly 0 keeps playing. Health is
             // reset to 0 so the next frame does not call SelectWinner again.
@@ -60,7 +60,7 @@ public class HealthBar : MonoBehaviour
                 Hitheal = 150;
             }
             float ratio = Hitheal / maxHealth;
-            Bar.GetComponent<Image>().fillAmount = ratio;
+            Bar.fillAmount = ratio;
             Tex_Bar.text = (ratio * 100).ToString("0") + "%";
             if (Hitheal < 0)
             {

@@ -33,7 +33,7 @@ public class Instance_gifts : MonoBehaviour
             // the list, in the order of gifts_refrenc.
             for (int i = 0; i < 7; i++)
             {
-                GameObject g_obj = Instantiate(gifts_refrenc[a], pos_instance, gifts_refrenc[a].transform.rotation) as GameObject;
+                GameObject g_obj = Instantiate(gifts_refrenc[a], pos_instance, gifts_refrenc[a].transform.rotation);
                 disable_gifts_prefabs.Add(g_obj);
 
                 g_obj.transform.parent = Pool.transform;
@@ -79,7 +79,7 @@ public class Instance_gifts : MonoBehaviour
         {
             rand = Random.Range(7, disable_gifts_prefabs.Count);
         }
-        GameObject gi = disable_gifts_prefabs[rand].gameObject;
+        GameObject gi = disable_gifts_prefabs[rand];
         gi.SetActive(true);
         // X is kept 2 units inside each tower; Y is left at the spawn height above the screen top.
         gi.transform.position = new Vector3(Random.Range(wave_tower_left.transform.position.x + 2, wave_tower_right.transform.position.x - 2), gi.transform.position.y, gi.transform.position.z);
@@ -96,7 +96,7 @@ public class Instance_gifts : MonoBehaviour
     /// </summary>
     public void ReturnToPool(GameObject gift)
     {
-        gift.gameObject.SetActive(false);
+        gift.SetActive(false);
         disable_gifts_prefabs.Add(gift);
         enable_gifts_prefabs.Remove(gift);
         gift.transform.position = new Vector3(gift.transform.position.x, CameraFixer.Reference.worldScreenTop + 1f, 0);

@@ -457,10 +457,10 @@ public class Player1 : MonoBehaviour {
     /// </summary>
     void ShootRocket()
     {
-        GameObject rocket = Instantiate(Rocket, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), HandGun.transform.rotation) as GameObject;
+        GameObject rocket = Instantiate(Rocket, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), HandGun.transform.rotation);
         if (Player == ChangePlayer.Player1)
         {
-            rocket.gameObject.tag = "rocketp1";
+            rocket.tag = "rocketp1";
             if (flip_Change == false)
             {
                 GetComponent<AudioSource>().clip = EffectExplosion;
@@ -484,7 +484,7 @@ public class Player1 : MonoBehaviour {
 
         if (Player == ChangePlayer.player2)
         {
-            rocket.gameObject.tag = "rocketp2";
+            rocket.tag = "rocketp2";
             if (flip_Change == false)
             {
                 GetComponent<AudioSource>().clip = EffectExplosion;
@@ -511,8 +511,8 @@ public class Player1 : MonoBehaviour {
         {
             GetComponent<AudioSource>().clip = ElecExplosion;
             GetComponent<AudioSource>().Play();
-            GameObject electricBomb = Instantiate(bomb, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), bomb.transform.rotation) as GameObject;
-            electricBomb.gameObject.tag = "bombelec1";
+            GameObject electricBomb = Instantiate(bomb, new Vector3(HeadGun.transform.position.x, HeadGun.transform.position.y, -2), bomb.transform.rotation);
+            electricBomb.tag = "bombelec1";
             // Throw direction is scaled by the player's own facing sign, and x is reduced by 1.1.
             // Player1 negates the force while player2 does not.
             electricBomb.GetComponent<Rigidbody2D>().AddForce(-powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
@@ -522,8 +522,8 @@ public class Player1 : MonoBehaviour {
         {
             GetComponent<AudioSource>().clip = ElecExplosion;
             GetComponent<AudioSource>().Play();
-            GameObject electricBomb = Instantiate(bomb, HeadGun.transform.position, bomb.transform.rotation) as GameObject;
-            electricBomb.gameObject.tag = "bombelec2";
+            GameObject electricBomb = Instantiate(bomb, HeadGun.transform.position, bomb.transform.rotation);
+            electricBomb.tag = "bombelec2";
             electricBomb.GetComponent<Rigidbody2D>().AddForce(powerBobm * new Vector3(HandGun.transform.right.x * transform.localScale.x / 1.1f, HandGun.transform.right.y, HandGun.transform.right.z));
 
         }
