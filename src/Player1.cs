@@ -21,7 +21,7 @@ public class Player1 : MonoBehaviour {
 
 	public float Speed = 10;
 	private Rigidbody2D MyRigidbody;
-	private Transform this_;
+	private Transform MyTransform;
 	public string NameHandelling;
     
     public float ofsetRange = 0.5f;
@@ -65,7 +65,7 @@ public class Player1 : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
     {
-        this_ = transform;
+        MyTransform = transform;
 		MyRigidbody = GetComponent<Rigidbody2D>();
        if(Player == ChangePlayer.Player1)
         {
@@ -90,8 +90,7 @@ public class Player1 : MonoBehaviour {
         }
         // Runs even while frozen, so the freeze timers count down.
         CheckFreeze();
-        //b_Logic
-        #region botten_logic
+        #region button_logic
         if (Freez_1 == false)
         {
             if (Player == ChangePlayer.Player1)
@@ -183,7 +182,7 @@ public class Player1 : MonoBehaviour {
 
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Keeps x between the screen left edge and the tower-side limit.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.Reference.worldScreenLeft, TowerSidePos_X), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, CameraFixer.Reference.worldScreenLeft, TowerSidePos_X), MyTransform.position.y, MyTransform.position.z);
                 // Standing beyond Range_Move for 3 s drains this player's own tower at 10 per
                 // second until the player steps back, which resets the timer.
                 if (transform.position.x < Range_Move.position.x)
@@ -287,7 +286,7 @@ public class Player1 : MonoBehaviour {
                 }
                 transform.position += new Vector3(Input_Key, 0, 0);
                 // Player2 is clamped between its tower-side limit and the screen right edge.
-                transform.position = new Vector3(Mathf.Clamp(transform.position.x, TowerSidePos_X, CameraFixer.Reference.worldScreenRight), this_.position.y, this_.position.z);
+                transform.position = new Vector3(Mathf.Clamp(transform.position.x, TowerSidePos_X, CameraFixer.Reference.worldScreenRight), MyTransform.position.y, MyTransform.position.z);
 
                 // The drain zone is on the right of Range_Move for player2.
                 if (transform.position.x > Range_Move.position.x)
